@@ -95,6 +95,7 @@ public class ConsoleEntry {
 				lines = tmp.Split('\'');
 				StackEntry newStackEntry = new StackEntry();
 				Shader badShader = Shader.Find(lines[1]);
+				newStackEntry.fileName = lines[1];
 				primaryFile = System.IO.Path.GetFileName(newStackEntry.fileName);
 				newStackEntry.className = "Shader";
 				int pos = tmp.IndexOf("at line ");

@@ -37,6 +37,7 @@ public class ConsoleProTests {
 	[InlineData(LogType.Log, "Player spawned", Trace, "Player.cs", "Player.Update()", "Player spawned", "Player.Update()", "    Scripts/Player.cs line 12")]
 	[InlineData(LogType.Exception, "NullReferenceException: boom", "Player.Update () (at Assets/Scripts/Player.cs:30)\n", "Player.cs", "Player.Update()", "NullReferenceException: boom", "Player.Update()", "    Scripts/Player.cs line 30")]
 	[InlineData(LogType.Error, "Assets/Scripts/Player.cs(12,5): error CS1002: ; expected", "", "Player.cs", "Compiler", "; expected", "Compiler Error", "    Scripts/Player.cs line 12 column 5")]
+	[InlineData(LogType.Error, "Shader error in 'Custom/Water': undeclared identifier 'foo' at line 25", "", "Water", "Shader", "undeclared identifier 'foo' at line 25", "Shader Error", "    Custom/Water line 25")]
 	public void ParsesEachKindOfMessage(LogType type, string text, string stackTrace, string file, string method, string shownText, string label, string label2) {
 		ConsolePro console = ScriptableObject.CreateInstance<ConsolePro>();
 		Application.DeliverLog(text, stackTrace, type);
