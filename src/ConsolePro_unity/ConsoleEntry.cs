@@ -21,7 +21,7 @@ public class ConsoleEntry {
 	public void Process() {
 		stackEntries = new List<StackEntry>();
 
-		string tmp = originalText;
+		string message = originalText;
 
 		string stackTraceClean = stackTrace;
 
@@ -49,24 +49,24 @@ public class ConsoleEntry {
 			foreach(string line in lines){
 				if(line != ""){
 				
-					string[] tmp2;
+					string[] parts;
 					if(logType == LogType.Exception){
-						tmp2 = line.Split('.','(');
+						parts = line.Split('.','(');
 					}else{
-						tmp2 = line.Split(':','(');
+						parts = line.Split(':','(');
 					}
 					
-					string className = tmp2[0];
-					string method = tmp2[1].Trim();
+					string className = parts[0];
+					string method = parts[1].Trim();
 					
 					int pos = line.IndexOf("(at ");
 					if(pos > -1){
 						pos+=4;
 						string file = line.Substring(pos, (line.Length)-pos);
-						tmp2 = file.Split(':',')');
+						parts = file.Split(':',')');
 		
-						file = tmp2[0];
-						int lineNum = int.Parse(tmp2[1]);
+						file = parts[0];
+						int lineNum = int.Parse(parts[1]);
 		
 						StackEntry newStackEntry = new StackEntry();
 						newStackEntry.className = className;
@@ -87,37 +87,37 @@ public class ConsoleEntry {
 			}
 			
 		}else{
-			if(tmp.StartsWith("Shader")){
+			if(message.StartsWith("Shader")){
 				primaryMethod = "Shader";
-				tmp = tmp.Split('\n')[0];
-				lines = tmp.Split(':');
-				text = tmp.Replace(lines[0]+": ","");
-				lines = tmp.Split('\'');
+				message = message.Split('\n')[0];
+				lines = message.Split(':');
+				text = message.Replace(lines[0]+": ","");
+				lines = message.Split('\'');
 				StackEntry newStackEntry = new StackEntry();
 				Shader badShader = Shader.Find(lines[1]);
 				newStackEntry.fileName = lines[1];
 				primaryFile = System.IO.Path.GetFileName(newStackEntry.fileName);
 				newStackEntry.className = "Shader";
-				int pos = tmp.IndexOf("at line ");
+				int pos = message.IndexOf("at line ");
 				if(pos > -1){
 					pos+=8;
-					int lineNum = int.Parse(tmp.Substring(pos, (tmp.Length)-pos));
+					int lineNum = int.Parse(message.Substring(pos, (message.Length)-pos));
 					newStackEntry.lineNumber = lineNum;
 				}
 				stackEntries.Add(newStackEntry);
 			}else{
 				primaryMethod = "Compiler";
-				if(tmp.StartsWith("Cleaning up")){
+				if(message.StartsWith("Cleaning up")){
 					primaryFile = "";
 				}else{
-					lines = tmp.Split('(',',',')');
+					lines = message.Split('(',',',')');
 
 					StackEntry newStackEntry = new StackEntry();
 					newStackEntry.fileName = lines[0];
 					primaryFile = System.IO.Path.GetFileName(newStackEntry.fileName);
 					newStackEntry.lineNumber = int.Parse(lines[1]);
 					newStackEntry.charNumber = int.Parse(lines[2]);
-					lines = tmp.Split(':');
+					lines = message.Split(':');
 					text = lines[2].Trim();
 					stackEntries.Add(newStackEntry);
 				}

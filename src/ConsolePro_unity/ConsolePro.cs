@@ -94,15 +94,15 @@ public class ConsolePro : ScriptableObject {
 	}
 
 	public void Clear(){
-		List<ConsoleEntry> tmpList = new List<ConsoleEntry>();
+		List<ConsoleEntry> entriesToRemove = new List<ConsoleEntry>();
 		foreach(ConsoleEntry entry in entries){
 			if(entry.logType == LogType.Error && entry.primaryMethod == "Compiler"){
 				
 			}else{
-				tmpList.Add(entry);
+				entriesToRemove.Add(entry);
 			}
 		}
-		foreach(ConsoleEntry entry in tmpList){
+		foreach(ConsoleEntry entry in entriesToRemove){
 			entries.Remove(entry);
 		}
 	}
