@@ -94,7 +94,6 @@ public class ConsoleEntry {
 				text = message.Replace(lines[0]+": ","");
 				lines = message.Split('\'');
 				StackEntry newStackEntry = new StackEntry();
-				Shader badShader = Shader.Find(lines[1]);
 				newStackEntry.fileName = lines[1];
 				primaryFile = System.IO.Path.GetFileName(newStackEntry.fileName);
 				newStackEntry.className = "Shader";
@@ -131,7 +130,7 @@ public class ConsoleEntry {
 			}else{
 				stackEntry.stackLabel = stackEntry.className + "." + stackEntry.methodName + "()";
 			}
-			stackEntry.stackLabel2 = "    " + stackEntry.fileName.Replace("Assets/","") + " line " + stackEntry.lineNumber + "";
+			stackEntry.stackLabel2 = "    " + stackEntry.fileName.Replace("Assets/","") + " line " + stackEntry.lineNumber;
 			if(stackEntry.charNumber != 0){
 				stackEntry.stackLabel2 += " column " + stackEntry.charNumber;
 			}

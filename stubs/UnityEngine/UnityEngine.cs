@@ -24,13 +24,6 @@ namespace UnityEngine {
 		public static readonly Color white = new Color();
 	}
 
-	public class Shader {
-		// The stand-in loads no shaders.
-		public static Shader Find(string name) {
-			return null;
-		}
-	}
-
 	public static class Debug {
 		// Stands for the editor's pause.
 		public static void Break() {
